@@ -53,7 +53,7 @@ public static class Scenes
         music.AddComponent<AudioSource>();
         music.AddComponent<MusicPlaylistManager>().musicbg = new[]
         {
-            new AudioClip("Morning", 3), new AudioClip("Traffic", 4), new AudioClip("Moving day", 5)
+            new AudioClip("Morning", 3), new AudioClip("Traffic", 4), new AudioClip("Boxes", 5)
         };
         Make("Sound", 0, 0).AddComponent<SoundGameController>().GlobalGameSoundLevel = 0.5f;
     }

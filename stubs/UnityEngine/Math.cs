@@ -95,19 +95,13 @@ namespace UnityEngine
         public Vector3 max => center + extents;
     }
 
+    /// <summary>
+    /// Nothing is drawn in colour: the values are taken and dropped.
+    /// </summary>
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
-        public float a;
-
         public Color(float r, float g, float b, float a = 1)
         {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
         }
     }
 

@@ -50,11 +50,10 @@ namespace UnityEngine
     public class Collider2D : Component
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
         public bool isTrigger;
         public bool enabled = true;
 
-        public Bounds bounds => new Bounds(transform.position + (Vector3)offset, size);
+        public Bounds bounds => new Bounds(transform.position, size);
     }
 
     public class Collision2D

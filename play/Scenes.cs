@@ -149,7 +149,7 @@ public static class Scenes
         Panel<FurnitureHpInfo>("HpList");
         var result = Make("Result", 0, 2);
         result.AddComponent<TextMesh>();
-        result.AddComponent<MeshRenderer>();
+        result.AddComponent<MeshRenderer>().enabled = false;
         result.AddComponent<IngameUIResultInfo>().TextSortingLayer = 10;
     }
 

@@ -219,12 +219,10 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form) => _answer = Post(url, form);
 
-        public bool isDone => _answer.IsCompleted;
-
         /// <summary>
         /// The answer's body; empty on failure.
         /// </summary>
-        public string text => isDone ? _answer.Result : "";
+        public string text => _answer.IsCompleted ? _answer.Result : "";
 
         internal override bool Waiting => !_answer.Wait(100);
 

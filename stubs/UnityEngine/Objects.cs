@@ -73,8 +73,9 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public Transform transform { get; }
-        public bool activeSelf { get; private set; } = true;
-        public bool activeInHierarchy => activeSelf && !Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        bool _active = true;
+
+        public bool activeInHierarchy => _active && !Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         /// <summary>
         /// A new object joins play, in the scene being built or the one running.
@@ -91,7 +92,7 @@ namespace UnityEngine
             if (inPlay) Host.Join(this);
         }
 
-        public void SetActive(bool value) => activeSelf = value;
+        public void SetActive(bool value) => _active = value;
 
         public T AddComponent<T>() where T : Component, new()
         {

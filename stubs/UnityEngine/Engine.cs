@@ -143,8 +143,8 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public float time;
-        public float value;
+        internal readonly float time;
+        internal readonly float value;
 
         public Keyframe(float time, float value)
         {
@@ -155,7 +155,7 @@ namespace UnityEngine
 
     public class AnimationCurve
     {
-        public Keyframe[] keys;
+        readonly Keyframe[] keys;
 
         public AnimationCurve(params Keyframe[] keys) => this.keys = keys;
 

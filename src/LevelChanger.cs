@@ -106,7 +106,7 @@ public class LevelChanger : MonoBehaviour
         {
             IsCompleted = true;
         }
-        else if (!_exitPoint.ReachedExit) {
+        else {
             IsCompleted = false;
         }
 

@@ -29,9 +29,18 @@ public class RoomMovement : MonoBehaviour {
 
 
     void OnTriggerStay2D(Collider2D coll) {
-        // Only the Left trigger applies force; the other values add none.
+        // Each trigger pushes the room the way it is named.
         if(coll.tag == "Player" && MovementTrigger == RoomMovementTrigger.Left) {
             _rigid.AddForce(new Vector2(-RoomMovementSpeed, 0.0f),ForceMode2D.Force);
+        }
+        else if(coll.tag == "Player" && MovementTrigger == RoomMovementTrigger.Right) {
+            _rigid.AddForce(new Vector2(RoomMovementSpeed, 0.0f),ForceMode2D.Force);
+        }
+        else if(coll.tag == "Player" && MovementTrigger == RoomMovementTrigger.Top) {
+            _rigid.AddForce(new Vector2(0.0f, RoomMovementSpeed),ForceMode2D.Force);
+        }
+        else if(coll.tag == "Player" && MovementTrigger == RoomMovementTrigger.Bot) {
+            _rigid.AddForce(new Vector2(0.0f, -RoomMovementSpeed),ForceMode2D.Force);
         }
     }
 

@@ -63,9 +63,8 @@ public class WindController : MonoBehaviour {
     {
         foreach (var ray in windEmitters)
         {
-            // Uses time since application start, not level start, so the curve does not restart
-            // after a scene reload.
-            ray.windStrenght = windGraph.Evaluate(Time.realtimeSinceStartup);
+            // Uses time since the level loaded, so the curve starts again after a scene reload.
+            ray.windStrenght = windGraph.Evaluate(Time.timeSinceLevelLoad);
         }
     }
 }

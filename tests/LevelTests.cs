@@ -20,11 +20,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void APlayerInTheLeftTriggerPushesTheRoomLeft()
+    public void APlayerInATriggerPushesTheRoomTheWayItIsNamed()
     {
         Start("Level1");
         Frames(120, KeyCode.LeftArrow);
         Assert.True(X("Room") < -1);
+        Start("Level1");
+        Named("PushTrigger").GetComponent<RoomMovement>().MovementTrigger = RoomMovement.RoomMovementTrigger.Bot;
+        Frames(120, KeyCode.LeftArrow);
+        Assert.True(Named("Room").transform.position.y < -0.5f);
     }
 
     [Fact]

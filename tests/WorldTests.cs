@@ -66,11 +66,16 @@ public class WorldTests
     }
 
     [Fact]
-    public void TheWindPushesTheRoomThatItsRayMeetsFirst()
+    public void TheWindPushesTheRoomThatItsRayMeetsFirstFromTheStartOfItsCurve()
     {
         Start("Level1");
         Frames(60);
-        Assert.True(At("Room").x > 0.05f);
+        var x = At("Room").x;
+        Assert.True(x > 0.05f);
+        Frames(240);
+        Frames(1, KeyCode.R);
+        Frames(60);
+        Assert.Equal(x, At("Room").x);
         Start("Level1");
         Named("ExitZone").transform.position = new Vector3(-17, 1.3f);
         Frames(60);

@@ -30,7 +30,7 @@ namespace UnityEngine
     {
         public static float deltaTime => 1f / 60;
         public static float maximumDeltaTime => 1f / 3;
-        public static float realtimeSinceStartup => Host.FrameCount / 60f;
+        internal static float realtimeSinceStartup => Host.FrameCount / 60f;
         public static float timeSinceLevelLoad => (Host.FrameCount - Host.LoadFrame) / 60f;
     }
 

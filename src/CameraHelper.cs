@@ -85,21 +85,20 @@ public static class CameraHelper
     /// <param name="duration"></param>
     public static void DrawBounds(Bounds bounds, Color color, float duration)
     {
-        // Despite the names, these are the min and max corners, not centre and extents; the twelve
-        // lines trace every box edge.
-        var center = bounds.min;
-        var extant = bounds.max;
-        Debug.DrawLine(new Vector3(center.x, center.y, center.z), new Vector3(center.x, center.y, extant.z), color, duration);
-        Debug.DrawLine(new Vector3(extant.x, center.y, center.z), new Vector3(extant.x, center.y, extant.z), color, duration);
-        Debug.DrawLine(new Vector3(center.x, center.y, center.z), new Vector3(extant.x, center.y, center.z), color, duration);
-        Debug.DrawLine(new Vector3(center.x, center.y, extant.z), new Vector3(extant.x, center.y, extant.z), color, duration);
-        Debug.DrawLine(new Vector3(center.x, extant.y, center.z), new Vector3(center.x, extant.y, extant.z), color, duration);
-        Debug.DrawLine(new Vector3(extant.x, extant.y, center.z), new Vector3(extant.x, extant.y, extant.z), color, duration);
-        Debug.DrawLine(new Vector3(center.x, extant.y, center.z), new Vector3(extant.x, extant.y, center.z), color, duration);
-        Debug.DrawLine(new Vector3(center.x, extant.y, extant.z), new Vector3(extant.x, extant.y, extant.z), color, duration);
-        Debug.DrawLine(new Vector3(center.x, center.y, center.z), new Vector3(center.x, extant.y, center.z), color, duration);
-        Debug.DrawLine(new Vector3(center.x, center.y, extant.z), new Vector3(center.x, extant.y, extant.z), color, duration);
-        Debug.DrawLine(new Vector3(extant.x, center.y, center.z), new Vector3(extant.x, extant.y, center.z), color, duration);
-        Debug.DrawLine(new Vector3(extant.x, center.y, extant.z), new Vector3(extant.x, extant.y, extant.z), color, duration);
+        // The twelve lines trace every box edge.
+        var min = bounds.min;
+        var max = bounds.max;
+        Debug.DrawLine(new Vector3(min.x, min.y, min.z), new Vector3(min.x, min.y, max.z), color, duration);
+        Debug.DrawLine(new Vector3(max.x, min.y, min.z), new Vector3(max.x, min.y, max.z), color, duration);
+        Debug.DrawLine(new Vector3(min.x, min.y, min.z), new Vector3(max.x, min.y, min.z), color, duration);
+        Debug.DrawLine(new Vector3(min.x, min.y, max.z), new Vector3(max.x, min.y, max.z), color, duration);
+        Debug.DrawLine(new Vector3(min.x, max.y, min.z), new Vector3(min.x, max.y, max.z), color, duration);
+        Debug.DrawLine(new Vector3(max.x, max.y, min.z), new Vector3(max.x, max.y, max.z), color, duration);
+        Debug.DrawLine(new Vector3(min.x, max.y, min.z), new Vector3(max.x, max.y, min.z), color, duration);
+        Debug.DrawLine(new Vector3(min.x, max.y, max.z), new Vector3(max.x, max.y, max.z), color, duration);
+        Debug.DrawLine(new Vector3(min.x, min.y, min.z), new Vector3(min.x, max.y, min.z), color, duration);
+        Debug.DrawLine(new Vector3(min.x, min.y, max.z), new Vector3(min.x, max.y, max.z), color, duration);
+        Debug.DrawLine(new Vector3(max.x, min.y, min.z), new Vector3(max.x, max.y, min.z), color, duration);
+        Debug.DrawLine(new Vector3(max.x, min.y, max.z), new Vector3(max.x, max.y, max.z), color, duration);
     }
 }

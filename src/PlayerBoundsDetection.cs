@@ -43,13 +43,13 @@ public class PlayerBoundsDetection : MonoBehaviour {
         EnableMovement();
         // Negated velocity scaled by power and speed, e.g. velocity (2,0), power 3, speed 5 gives
         // force (-30,0).
-        var unitvel = -_rigid.velocity;
+        var oppositeVelocity = -_rigid.velocity;
         var movementSpeed = _playerMovement.MovementSpeed;
         // The x push keeps only the x component and the y push only y, so corner cases call this
         // twice.
         _rigid.AddForce(xdirection ?
-            new Vector2((unitvel.x) * OppositeForcePower * movementSpeed, 0) :
-            new Vector2(0, unitvel.y)* OppositeForcePower * movementSpeed, _playerMovement.ForceMode);
+            new Vector2((oppositeVelocity.x) * OppositeForcePower * movementSpeed, 0) :
+            new Vector2(0, oppositeVelocity.y)* OppositeForcePower * movementSpeed, _playerMovement.ForceMode);
     }
 
     void CheckIfInBoundaries() {

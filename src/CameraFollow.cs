@@ -217,8 +217,7 @@ public class CameraFollow : MonoBehaviour
                 break;
         }
 
-        Vector2 pos = new Vector2(posX, posY);
-        return pos;
+        return new Vector2(posX, posY);
     }
 
     private void LateUpdate()
@@ -229,11 +228,10 @@ public class CameraFollow : MonoBehaviour
     public Bounds GetOrthographicBounds(Camera input)
     {
         // Width follows the screen aspect, e.g. size 5 on a 16:9 screen gives a 17.78 by 10 box.
-        float screenAspect = (float)Screen.width / (float)Screen.height;
+        float screenAspect = (float)Screen.width / Screen.height;
         float cameraHeight = input.orthographicSize * 2f;
-        Bounds bounds = new Bounds(
+        return new Bounds(
             input.transform.position,
             new Vector3(cameraHeight * screenAspect, cameraHeight, 0f));
-        return bounds;
     }
 }

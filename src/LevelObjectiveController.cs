@@ -43,9 +43,9 @@ public class LevelObjectiveController : MonoBehaviour
     public bool damageDisabled;
 
     /// <summary>
-    /// Game elapsed time
+    /// Time since the objective was failed, counted against RestartDelay
     /// </summary>
-    private float _eldtime;
+    private float _elapsedtime;
 
     /// <summary>
     /// Room object
@@ -124,10 +124,10 @@ public class LevelObjectiveController : MonoBehaviour
         _roomRigidbody2D.mass = 0;
         _roomRigidbody2D.gravityScale = 0;
         // Accumulates across frames; reset only by the scene reload.
-        _eldtime += Time.deltaTime;
+        _elapsedtime += Time.deltaTime;
 
 
-        if (_eldtime >= RestartDelay)
+        if (_elapsedtime >= RestartDelay)
         {
             RestartScene();
         }
